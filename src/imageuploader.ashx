@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="imageuploader.ashx.cs" Class="ImageUploader" %>

@@ -16,6 +16,8 @@ public class ImageUploader : IHttpHandler
                 CKEditorFuncNum = "";
 
             string fileName = System.IO.Path.GetFileName(fileUpload.FileName);
+            if (!(relativePath + "/").StartsWith("/images/") || relativePath.Contains("..") || !System.Text.RegularExpressions.Regex.IsMatch(fileName, @"(?i)\.(jpe?g|png|gif)$"))
+                return;
             fileUpload.SaveAs(context.Server.MapPath(relativePath) + @"\" + fileName);
 
             string uploadedfiles = System.Configuration.ConfigurationManager.AppSettings["uploadedfiles"].ToString();

@@ -31,7 +31,7 @@ public class ImageUploader : IHttpHandler
             context.Response.Write("<script>window.parent.CKEDITOR.tools.callFunction(" + CKEditorFuncNum + ", \"" + HttpUtility.JavaScriptStringEncode(URLPath) + "\");</script>");
             context.Response.End();
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             
         }
